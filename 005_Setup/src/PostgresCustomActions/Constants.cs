@@ -1,0 +1,10 @@
+namespace PostgresCustomActions
+{
+    public static class Constants
+    {
+        /// <summary>
+        /// Renaming this value does not rename an already registered Windows service.
+        /// </summary>
+        public const string PostresServiceName = "obvetix_postgres_analytics_db_service";
+    }
+}

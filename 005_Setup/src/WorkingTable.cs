@@ -1,0 +1,188 @@
+using System.Data;
+using Setup.Prerequisites;
+
+namespace Setup
+{
+    /// <summary>
+    /// Adds the detected status and the install result to each component row of the installation
+    /// table.
+    /// </summary>
+    public class WorkingTable : InstallationTable
+    {
+        private readonly ComponentsInfo _componentsInfoTbl;
+
+        public WorkingTable(SetupOSInfo.Platform pl)
+            : base(pl)
+        {
+            _componentsInfoTbl = new ComponentsInfo();
+            // These columns must exist before CheckIfComponentsInstalled writes into them.
+            InstallationTbl.Columns.Add("InstallStatus", typeof(Constants.InstallStatus));
+            InstallationTbl.Columns.Add("InstallResult", typeof(Constants.InstallStatus));
+        }
+
+        public void CheckIfComponentsInstalled()
+        {
+            Program.Logger.Info("");
+            Program.Logger.Info("START COMPONENTS SEARCH");
+            IPrerequisite component;
+            Constants.InstallStatus resultStatus;
+            foreach (DataRow dataRow in InstallationTbl.Rows)
+            {
+                // Rows without a distributive are never probed, so their InstallStatus stays null.
+                if ((bool)dataRow["IsDistributive"])
+                {
+                    component = _componentsInfoTbl.GetDataById(dataRow["ID"].ToString());
+                    if (component != null)
+                    {
+                        Program.Logger.Info("Start checking " + dataRow["ID"]);
+                        resultStatus = component.IsInstalled(component.DistrPath);
+                        dataRow["InstallStatus"] = resultStatus;
+                        // Absent and Noinfo keep the row's selection; any other status deselects
+                        // it.
+                        switch (resultStatus)
+                        {
+                            case Constants.InstallStatus.Absent:
+                            case Constants.InstallStatus.Noinfo:
+                                break;
+                            default:
+                                dataRow["IsToInstall"] = false;
+                                break;
+                        }
+                        // Must follow the switch: an outdated component is reselected only when
+                        // its row allows upgrading.
+                        if (resultStatus == Constants.InstallStatus.Oldversion && (bool)(dataRow["IsToInstallIfOldVersion"]))
+                            dataRow["IsToInstall"] = true;
+                        Program.Logger.Info(dataRow["ID"] + ": Status " + resultStatus + " IsToInstall: " + dataRow["IsToInstall"]);
+                    }
+                }
+            }
+            Program.Logger.Info("STOP COMPONENTS SEARCH");
+        }
+
+        public string InstallComponents(WaitDialog dlg)
+        {
+            Program.Logger.Info("");
+            Program.Logger.Info("START COMPONENTS INSTALL");
+            string strResult = "";
+            IPrerequisite component;
+            Constants.InstallResult resultStatus;
+            foreach (DataRow dataRow in InstallationTbl.Rows)
+            {
+                component = _componentsInfoTbl.GetDataById(dataRow["ID"].ToString());
+                if ((component != null) && ((bool)dataRow["IsToInstall"]))
+                {
+                    Program.Logger.Info("Start installing " + dataRow["ID"]);
+                    if (dlg != null)
+                        dlg.SetText(Program.GetString("Installing") + " " + Program.GetString(dataRow["ID"].ToString()));
+                    resultStatus = component.Install(component.StartExecutablePath, component.InstallCommandLine);
+                    dataRow["InstallResult"] = resultStatus;
+                    // Only a failed install of a needed component that was absent or outdated
+                    // stops the loop. Optional components and failed reinstalls carry on. An empty
+                    // result means no blocking failure.
+                    if (
+                        (resultStatus == Constants.InstallResult.Failure) && ((bool)(dataRow["Need"])) &&
+                        (((Constants.InstallStatus)dataRow["InstallStatus"] == Constants.InstallStatus.Absent) ||
+                         ((Constants.InstallStatus)dataRow["InstallStatus"] == Constants.InstallStatus.Oldversion)))
+                    {
+                        //Can't switch to strResult = Program.GetString(dataRow["ID"].ToString()); because it's localized
+                        strResult = dataRow["ID"].ToString();
+                        Program.Logger.Error("Error installing " + dataRow["ID"], false);
+                        break;
+                    }
+                }
+            }
+            Program.Logger.Info("STOP COMPONENTS INSTALL");
+            return strResult;
+        }
+
+        public string RepairComponents(WaitDialog dlg)
+        {
+            Program.Logger.Info("");
+            Program.Logger.Info("START COMPONENTS REPAIR");
+            IPrerequisite component;
+            string cmdLine;
+            Constants.InstallStatus installStatus;
+            Constants.InstallResult resultStatus;
+            foreach (DataRow dataRow in InstallationTbl.Rows)
+            {
+                component = _componentsInfoTbl.GetDataById(dataRow["ID"].ToString());
+                if ((component != null) && ((bool)dataRow["IsToInstall"]))
+                {
+                    cmdLine = "";
+                    installStatus = (Constants.InstallStatus) dataRow["InstallStatus"];
+                    // Absent or outdated components get the install command line and installed
+                    // ones get the repair line. Any other status runs with an empty command line.
+                    if (installStatus == Constants.InstallStatus.Absent || installStatus == Constants.InstallStatus.Oldversion)
+                    {
+                        cmdLine = component.InstallCommandLine;
+                    }
+                    else if (installStatus == Constants.InstallStatus.Installed)
+                    {
+                        cmdLine = component.RepairCommandLine;
+                    }
+
+                    resultStatus = component.Install(component.StartExecutablePath, cmdLine);
+                    dataRow["InstallResult"] = resultStatus;
+                }
+            }
+            Program.Logger.Info("STOP COMPONENTS REPAIR");
+            // Always empty; each component's outcome is kept only in its InstallResult column.
+            return "";
+        }
+
+        /// <summary>
+        /// Changes only the first row with that ID. With setIfInstalled the value is set
+        /// unconditionally. Otherwise rows without a distributive and installed components are left
+        /// alone.
+        /// </summary>
+        public void SetIsToInstallById(string idStr, bool isToInstall, bool setIfInstalled)
+        {
+            foreach (DataRow dataRow in InstallationTbl.Rows)
+            {
+                if (string.Compare((string)dataRow["ID"], idStr) == 0)
+                {
+                    if (setIfInstalled)
+                        dataRow["IsToInstall"] = isToInstall;
+                    else
+                    {
+                        if (!(bool)dataRow["IsDistributive"])
+                            break;
+                        var itemInstallStatus = (Constants.InstallStatus)dataRow["InstallStatus"];
+                        if (itemInstallStatus != Constants.InstallStatus.Installed)
+                        {
+                            dataRow["IsToInstall"] = isToInstall;
+                        }
+                    }
+                    break;
+                }
+            }
+        }
+
+        public void SetIsToInstall(string addComponentsStr, bool isToInstall)
+        {
+            // Splits on single spaces, so "A B " yields "A", "B" and "", and the empty token
+            // matches no row.
+            string[] pch = addComponentsStr.Split(' ');
+            foreach (string s in pch)
+            {
+                SetIsToInstallById(s, isToInstall, false);
+            }
+        }
+
+        /// <summary>
+        /// Every row lands in exactly one list, and each ID is followed by a space.
+        /// </summary>
+        public void GetAddRemoveList(ref string AddComponents, ref string RemoveComponents)
+        {
+            AddComponents = "";
+            RemoveComponents = "";
+            foreach (DataRow dr in InstallationTbl.Rows)
+            {
+                if ((bool)dr["IsToInstall"])
+                    AddComponents += dr["ID"] + " ";
+                else
+                    RemoveComponents += dr["ID"] + " ";
+            }
+        }
+    }
+}
