@@ -600,6 +600,44 @@ namespace AxACTIVEXLib
         }
     }
     
+    public class _DCamMonitorEvents_MouseUpEvent
+    {
+        public System.Int16 button;
+        
+        public System.Int16 shift;
+        
+        public System.Int32 x;
+        
+        public System.Int32 y;
+
+        public _DCamMonitorEvents_MouseUpEvent(System.Int16 button, System.Int16 shift, System.Int32 x, System.Int32 y)
+        {
+            this.button = button;
+            this.shift = shift;
+            this.x = x;
+            this.y = y;
+        }
+    }
+    
+    public class _DCamMonitorEvents_MouseMoveEvent
+    {
+        public System.Int16 button;
+        
+        public System.Int16 shift;
+        
+        public System.Int32 x;
+        
+        public System.Int32 y;
+
+        public _DCamMonitorEvents_MouseMoveEvent(System.Int16 button, System.Int16 shift, System.Int32 x, System.Int32 y)
+        {
+            this.button = button;
+            this.shift = shift;
+            this.x = x;
+            this.y = y;
+        }
+    }
+    
     public class _DCamMonitorEvents_OnVideoFrameEvent
     {
         public System.Int32 cam_id;

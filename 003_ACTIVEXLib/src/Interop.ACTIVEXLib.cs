@@ -11,6 +11,21 @@ namespace ACTIVEXLib
     public interface _DCamMonitor
     {
         
+        [System.Runtime.InteropServices.DispIdAttribute(1)]
+        int OverlayMode { get; set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(2)]
+        int CamMenuOptions { get; set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(3)]
+        int CamButtonsOptions { get; set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(4)]
+        int MainPanelOptions { get; set; }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(5)]
+        int CamMenuProcessingOptions { get; set; }
+        
         /// <summary>
         /// All four strings go out as BSTRs; param is passed to the control unchanged.
         /// </summary>
@@ -200,6 +215,52 @@ namespace ACTIVEXLib
     }
     
     /// <summary>
+    /// Coclass interface of the control: its methods come from _DCamMonitor and its events from
+    /// _DCamMonitorEvents_Event, and CamMonitorClass is what creating it makes.
+    /// </summary>
+    [System.Runtime.InteropServices.ComImport()]
+    [System.Runtime.InteropServices.GuidAttribute("330FF951-5ACE-4D72-A6BC-ED847790E793")]
+    [System.Runtime.InteropServices.CoClassAttribute(typeof(CamMonitorClass))]
+    public interface CamMonitor : _DCamMonitor, _DCamMonitorEvents_Event
+    {
+    }
+    
+    /// <summary>
+    /// The control's events as .NET events; adding a handler goes through
+    /// _DCamMonitorEvents_EventProvider, which advises a sink on the control's connection point.
+    /// </summary>
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(_DCamMonitorEvents), typeof(_DCamMonitorEvents_EventProvider))]
+    public interface _DCamMonitorEvents_Event
+    {
+        event _DCamMonitorEvents_ReadyStateChangeEventHandler ReadyStateChange;
+        
+        event _DCamMonitorEvents_OnMsgReceiveEventHandler OnMsgReceive;
+        
+        event _DCamMonitorEvents_OnCamListChangeEventHandler OnCamListChange;
+        
+        event _DCamMonitorEvents_OnConnectStateChangedEventHandler OnConnectStateChanged;
+        
+        event _DCamMonitorEvents_DblClickEventHandler DblClick;
+        
+        event _DCamMonitorEvents_MouseDownEventHandler MouseDown;
+        
+        event _DCamMonitorEvents_OnVideoFrameEventHandler OnVideoFrame;
+        
+        event _DCamMonitorEvents_MouseUpEventHandler MouseUp;
+        
+        event _DCamMonitorEvents_MouseMoveEventHandler MouseMove;
+        
+        event _DCamMonitorEvents_OnMonitorEventEventHandler OnMonitorEvent;
+        
+        event _DCamMonitorEvents_OnMsgReceiveExEventHandler OnMsgReceiveEx;
+        
+        event _DCamMonitorEvents_OnVideoFrameExEventHandler OnVideoFrameEx;
+        
+        event _DCamMonitorEvents_OnUserTimeEnterEventHandler OnUserTimeEnter;
+    }
+    
+    /// <summary>
     /// Creatable ActiveX control class: FControl marks it as a control, so it is meant to be hosted
     /// in a container and not used as a plain object.
     /// </summary>
@@ -210,6 +271,42 @@ namespace ACTIVEXLib
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("ACTIVEXLib._DCamMonitorEvents\0\0")]
     public class CamMonitorClass : _DCamMonitor, CamMonitor, _DCamMonitorEvents_Event
     {
+        
+        public extern virtual int OverlayMode { [System.Runtime.InteropServices.DispIdAttribute(1)] get; [System.Runtime.InteropServices.DispIdAttribute(1)] set; }
+        
+        public extern virtual int CamMenuOptions { [System.Runtime.InteropServices.DispIdAttribute(2)] get; [System.Runtime.InteropServices.DispIdAttribute(2)] set; }
+        
+        public extern virtual int CamButtonsOptions { [System.Runtime.InteropServices.DispIdAttribute(3)] get; [System.Runtime.InteropServices.DispIdAttribute(3)] set; }
+        
+        public extern virtual int MainPanelOptions { [System.Runtime.InteropServices.DispIdAttribute(4)] get; [System.Runtime.InteropServices.DispIdAttribute(4)] set; }
+        
+        public extern virtual int CamMenuProcessingOptions { [System.Runtime.InteropServices.DispIdAttribute(5)] get; [System.Runtime.InteropServices.DispIdAttribute(5)] set; }
+        
+        public virtual extern event _DCamMonitorEvents_ReadyStateChangeEventHandler ReadyStateChange;
+        
+        public virtual extern event _DCamMonitorEvents_OnMsgReceiveEventHandler OnMsgReceive;
+        
+        public virtual extern event _DCamMonitorEvents_OnCamListChangeEventHandler OnCamListChange;
+        
+        public virtual extern event _DCamMonitorEvents_OnConnectStateChangedEventHandler OnConnectStateChanged;
+        
+        public virtual extern event _DCamMonitorEvents_DblClickEventHandler DblClick;
+        
+        public virtual extern event _DCamMonitorEvents_MouseDownEventHandler MouseDown;
+        
+        public virtual extern event _DCamMonitorEvents_OnVideoFrameEventHandler OnVideoFrame;
+        
+        public virtual extern event _DCamMonitorEvents_MouseUpEventHandler MouseUp;
+        
+        public virtual extern event _DCamMonitorEvents_MouseMoveEventHandler MouseMove;
+        
+        public virtual extern event _DCamMonitorEvents_OnMonitorEventEventHandler OnMonitorEvent;
+        
+        public virtual extern event _DCamMonitorEvents_OnMsgReceiveExEventHandler OnMsgReceiveEx;
+        
+        public virtual extern event _DCamMonitorEvents_OnVideoFrameExEventHandler OnVideoFrameEx;
+        
+        public virtual extern event _DCamMonitorEvents_OnUserTimeEnterEventHandler OnUserTimeEnter;
         
         [System.Runtime.InteropServices.DispIdAttribute(6)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
