@@ -1,0 +1,2 @@
+<%@ Page Language="C#" %>
+<html><body>Cassini Service: <%= DateTime.Now.ToString("u") %></body></html>
