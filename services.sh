@@ -16,7 +16,7 @@ export HOME="$RMQ" RABBITMQ_NODENAME=$NODE RABBITMQ_NODE_IP_ADDRESS=127.0.0.1 RA
   RABBITMQ_LOG_BASE="$RMQ/log" RABBITMQ_PID_FILE="$RMQ/pid" RABBITMQ_ENABLED_PLUGINS_FILE="$RMQ/enabled_plugins" \
   RABBITMQ_CONFIG_FILE="$RMQ/rabbitmq.conf" RABBITMQ_CONF_ENV_FILE="$RMQ/env" \
   RABBITMQ_SERVER_ADDITIONAL_ERL_ARGS="-kernel inet_dist_use_interface {127,0,0,1}"
-psql_() { psql -h 127.0.0.1 -p 55432 -U postgres -q "$@"; }
+psql_() { PGOPTIONS='--client-min-messages=warning' psql -h 127.0.0.1 -p 55432 -U postgres -q "$@"; }
 
 pg_start() {
   if [ ! -f "$PGDATA/PG_VERSION" ]; then

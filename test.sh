@@ -14,7 +14,7 @@ trap cleanup EXIT
 bash services.sh start || { echo "0 passed, 1 failed"; exit 1; }
 
 dotnet build Analytics.slnx -v q -nologo || { echo "0 passed, 1 failed"; exit 1; }
-dotnet test Analytics.slnx --no-build -nologo 2>&1 | tee "$RUN/test.log"
+dotnet test Analytics.slnx --no-build -nologo -m:1 2>&1 | tee "$RUN/test.log"
 passed=$(grep -oE 'Passed: +[0-9]+' "$RUN/test.log" | awk '{s+=$2} END {print s+0}')
 failed=$(grep -oE 'Failed: +[0-9]+' "$RUN/test.log" | awk '{s+=$2} END {print s+0}')
 runs=$(grep -cE '^(Passed|Failed)! ' "$RUN/test.log")

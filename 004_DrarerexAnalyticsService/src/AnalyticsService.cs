@@ -17,7 +17,8 @@ using Drarerex.Analytics.RabbitMQ;
 using Drarerex.Analytics.DataAccess;
 using Drarerex.Analytics.DataAccess.BL;
 using Drarerex.Analytics.DataAccess.Model;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace Drarerex.Analytics.Service
 {

@@ -45,6 +45,9 @@ namespace Drarerex.Analytics.RabbitMQ
             _factory = new ConnectionFactory
             {
                 HostName = rabbitHost,
+                // This pool reconnects by itself; the client library's own recovery (on by default
+                // since its version 6) would open a second connection beside it.
+                AutomaticRecoveryEnabled = false,
             };
             _sourceGroups = sourceGroups;
 
@@ -57,7 +60,7 @@ namespace Drarerex.Analytics.RabbitMQ
         /// _disposed is not yet set while the handler is being unregistered, so unregistering first
         /// keeps this callback from starting a reconnect.
         /// </summary>
-        private void onConnectionShutdown(IConnection sender, ShutdownEventArgs reason)
+        private void onConnectionShutdown(object sender, ShutdownEventArgs reason)
         {
             if (_disposed)
             {
@@ -69,7 +72,7 @@ namespace Drarerex.Analytics.RabbitMQ
             Guard.Verify(sender == _connection, "callback must be from the connection that is current now");
             // Detach from the dead connection so it cannot raise this callback again once a new
             // connection replaces it.
-            sender.ConnectionShutdown -= onConnectionShutdown;
+            ((IConnection)sender).ConnectionShutdown -= onConnectionShutdown;
 
             onDisconnected();
             Log.Info("Disconnected from RabbitMQ Broker");
@@ -330,6 +333,7 @@ namespace Drarerex.Analytics.RabbitMQ
             private IHeatMapDataWriterService _writer;
              
             public Worker(string sourceGroup, IModel model, IHeatMapDataWriterService writer)
+                : base(model)
             {
                 Guard.Verify(!String.IsNullOrEmpty(sourceGroup), "sourceGroup IsNullOrEmpty");
                 Guard.Verify(model != null, "model is null");
@@ -355,7 +359,7 @@ namespace Drarerex.Analytics.RabbitMQ
             }
 
             #region Message processing utils
-            private void heatmapConsumer_Received(IBasicConsumer sender, BasicDeliverEventArgs args)
+            private void heatmapConsumer_Received(object sender, BasicDeliverEventArgs args)
             {
                 try
                 {
@@ -405,18 +409,18 @@ namespace Drarerex.Analytics.RabbitMQ
 
             private void processConfiguration(BasicDeliverEventArgs args)
             {
-                var c = args.Body.Deserialize<ConfigurationMessage>();
+                var c = args.Body.ToArray().Deserialize<ConfigurationMessage>();
 
                 _writer.Write(c);
                 // The ack comes after the write, so a failed write never loses an acknowledged
                 // message.
                 Model.BasicAck(args.DeliveryTag, false);
-                Log.Debug("[r]: {0}\n{1}", c, Encoding.UTF8.GetString(args.Body));
+                Log.Debug("[r]: {0}\n{1}", c, Encoding.UTF8.GetString(args.Body.ToArray()));
             }
 
             private void processSample(BasicDeliverEventArgs args)
             {
-                var m = args.Body.Deserialize<BasicSampleMessage>();
+                var m = args.Body.ToArray().Deserialize<BasicSampleMessage>();
 
                 if (m is DetectorMessage)
                     _writer.Write(m as DetectorMessage);
@@ -433,7 +437,7 @@ namespace Drarerex.Analytics.RabbitMQ
 
             private void processInvalidMessage(string errorMessage, BasicDeliverEventArgs args)
             {
-                Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body));
+                Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body.ToArray()));
                 // requeue is false, so the broker drops this delivery or dead-letters it,
                 // depending on queue configuration.
                 Model.BasicNack(args.DeliveryTag, false, false);
@@ -441,12 +445,12 @@ namespace Drarerex.Analytics.RabbitMQ
 
             private void processIOError(string errorMessage, BasicDeliverEventArgs args)
             {
-                Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body));
+                Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body.ToArray()));
             }
 
             private void processDbException(string errorMessage, BasicDeliverEventArgs args)
             {
-                Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body));
+                Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body.ToArray()));
                 // requeue is true, so the same message comes back. If the database stays down, it
                 // keeps cycling between broker and consumer.
                 Model.BasicNack(args.DeliveryTag, false, true);
