@@ -242,7 +242,7 @@ namespace Setup
 
             Program.MainWorkingTable.GetAddRemoveList(ref Program.CurrentAddComponents, ref Program.CurrentRemoveComponents);
 
-            if (Program.InstallationAction == Constants.InstallationAction.Undefined || 
+            if (Program.InstallationAction == Constants.InstallationAction.Install || 
                 Program.InstallationAction == Constants.InstallationAction.UpgradeOldVersion)
             {
                 // An empty string means success. Any other value is a resource key for the failure

@@ -17,7 +17,7 @@ namespace Setup
             _componentsInfoTbl = new ComponentsInfo();
             // These columns must exist before CheckIfComponentsInstalled writes into them.
             InstallationTbl.Columns.Add("InstallStatus", typeof(Constants.InstallStatus));
-            InstallationTbl.Columns.Add("InstallResult", typeof(Constants.InstallStatus));
+            InstallationTbl.Columns.Add("InstallResult", typeof(Constants.InstallResult));
         }
 
         public void CheckIfComponentsInstalled()

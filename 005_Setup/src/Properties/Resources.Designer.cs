@@ -139,7 +139,7 @@ namespace Setup.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Не могу установить на данной ОС. Рекомендуется установка на Windows XP SP3, Windows Server 2003, Windows Vista, Windows Server 2008, Windows Server 2008R2 или Windows 7. Продолжить установку?.
+        ///   Ищет локализованную строку, похожую на Не могу установить на данной ОС. Рекомендуется установка на Windows XP SP3, Windows Server 2003, Windows Vista, Windows Server 2008, Windows Server 2008R2 или Windows 7. Прервать установку?.
         /// </summary>
         internal static string ErrorBadWinVer {
             get {
