@@ -71,10 +71,11 @@ namespace Setup
 
             try
             {
-                // With shell execute, the default here, the file name is looked up in
+                // Started by its full path from its own folder; with shell execute, the default
+                // here, a bare file name would be looked up on PATH under Mono, not in
                 // WorkingDirectory.
-                ProcessStartInfo pinfo = new ProcessStartInfo(Path.GetFileName(path), cmdLine);
-                pinfo.WorkingDirectory = Path.GetDirectoryName(path) + "\\";
+                ProcessStartInfo pinfo = new ProcessStartInfo(path, cmdLine);
+                pinfo.WorkingDirectory = Path.GetDirectoryName(path);
 
                 Process process = Process.Start(pinfo);
                 process.WaitForExit();

@@ -67,7 +67,11 @@ namespace Setup
                 return;
             }
 
-            Application.Run(new AppContext(args));
+            var context = new AppContext(args);
+            // A path that ends in the constructor (early exits, help, silent runs) leaves no form open.
+            if (Application.OpenForms.Count == 0)
+                Application.Exit();
+            Application.Run(context);
             // The log is closed only after the message loop has ended.
             Logger.Close();
         }
