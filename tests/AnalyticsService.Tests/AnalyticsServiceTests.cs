@@ -32,11 +32,14 @@ namespace AnalyticsService.Tests
         private readonly Guid _uid = Guid.NewGuid();
         private readonly ConnectionFactory _broker = new ConnectionFactory { HostName = "127.0.0.1" };
         private readonly StringWriter _log = new StringWriter();
+        private readonly TextWriter _writer;
         private readonly TextWriterTraceListener _listener;
 
         public AnalyticsServiceTests()
         {
-            _listener = new TextWriterTraceListener(TextWriter.Synchronized(_log));
+            // Its writes hold the lock of the synchronized writer, which logged takes to read.
+            _writer = TextWriter.Synchronized(_log);
+            _listener = new TextWriterTraceListener(_writer);
             Trace.Listeners.Add(_listener);
         }
 
@@ -104,7 +107,9 @@ namespace AnalyticsService.Tests
 
         private int logged(string text)
         {
-            var all = _log.ToString();
+            string all;
+            lock (_writer)
+                all = _log.ToString();
             return (all.Length - all.Replace(text, "").Length) / text.Length;
         }
 
