@@ -17,6 +17,7 @@ namespace Setup.Tests
     {
         private const string BaseProductCode = "{5E1C4A7B-2D3F-4C8E-9A61-0B7D2E3F4A51}";
         private string _finish;
+        private bool _started;
         private readonly Dictionary<string, string> _statuses = new Dictionary<string, string>();
 
         /// <summary>
@@ -29,9 +30,9 @@ namespace Setup.Tests
             var grid = Find<TreeGridView>(form, "AdvTreeGridView");
             if (Find<Button>(form, "InstallBtn").Visible)
             {
-                if (before != null && !_statuses.ContainsKey("started"))
+                if (before != null && !_started)
                     before(grid);
-                _statuses["started"] = "";
+                _started = true;
                 Click(form, "Install");
             }
             else if (_finish == null)

@@ -65,15 +65,7 @@ namespace Drarerex.Analytics.DataAccess.BL
                     storage.SaveChanges();
                 }
             }
-            catch (System.Data.Common.DbException ex)
-            {
-                throw new DbException("Analytics database fault: " + ex.Message, ex);
-            }
-            catch (EntityException ex)
-            {
-                throw new DbException("Analytics database fault: " + ex.Message, ex);
-            }
-            catch (DbUpdateException ex)
+            catch (Exception ex) when (ex is System.Data.Common.DbException || ex is EntityException || ex is DbUpdateException)
             {
                 throw new DbException("Analytics database fault: " + ex.Message, ex);
             }
