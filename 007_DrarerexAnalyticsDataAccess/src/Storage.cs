@@ -6,7 +6,7 @@ using Drarerex.Analytics.DataAccess.Model;
 namespace Drarerex.Analytics.DataAccess
 {
     /// <summary>
-    /// The analytics database; its tables are those of analytics.sql, in the public schema.
+    /// The analytics database, its tables in the public schema; CreateIfNotExists makes them.
     /// </summary>
     public class Storage : DbContext
     {

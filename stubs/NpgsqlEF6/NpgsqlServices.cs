@@ -1,7 +1,7 @@
 // Stand-in for an Entity Framework 6 provider for PostgreSQL, which no registry serves: over
-// Npgsql, it knows the column types of the analytics model and generates the single-row inserts
-// that SaveChanges asks for. Queries and database creation are not supported; reads go through
-// Database.SqlQuery, and the database is made by its schema script.
+// Npgsql, it knows the column types of the analytics model, creates the database with the
+// model's tables for Database.CreateIfNotExists, and generates the single-row inserts that
+// SaveChanges asks for. Queries are not supported; reads go through Database.SqlQuery.
 using System;
 using System.Data;
 using System.Data.Common;
@@ -9,6 +9,7 @@ using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Linq;
+using System.Text;
 using System.Xml;
 using Npgsql;
 
@@ -67,6 +68,70 @@ namespace NpgsqlEF6
             {
                 if (wasClosed)
                     connection.Close();
+            }
+        }
+
+        /// <summary>
+        /// Creates the database of the connection string (from the server's "postgres" database),
+        /// then runs the script of the model's tables in it.
+        /// </summary>
+        protected override void DbCreateDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
+        {
+            var builder = new NpgsqlConnectionStringBuilder(connection.ConnectionString);
+            string database = builder.Database;
+            builder.Database = "postgres";
+            using (var server = new NpgsqlConnection(builder.ConnectionString))
+            {
+                server.Open();
+                execute(server, commandTimeout, "CREATE DATABASE " + quote(database));
+            }
+
+            bool wasClosed = connection.State == ConnectionState.Closed;
+            if (wasClosed)
+                connection.Open();
+            try
+            {
+                execute(connection, commandTimeout, DbCreateDatabaseScript(GetDbProviderManifestToken(connection), storeItemCollection));
+            }
+            finally
+            {
+                if (wasClosed)
+                    connection.Close();
+            }
+        }
+
+        /// <summary>
+        /// Each entity set's table in its schema: its columns with their store types and
+        /// nullability, and its key.
+        /// </summary>
+        protected override string DbCreateDatabaseScript(string providerManifestToken, StoreItemCollection storeItemCollection)
+        {
+            var script = new StringBuilder();
+            foreach (var set in storeItemCollection.GetItems<EntityContainer>().SelectMany(c => c.BaseEntitySets.OfType<EntitySet>()))
+            {
+                var columns = set.ElementType.Properties.Select(p =>
+                    quote(p.Name) + " " + p.TypeUsage.EdmType.Name + (p.Nullable ? "" : " NOT NULL"));
+                var key = set.ElementType.KeyMembers.Select(m => quote(m.Name));
+                script.AppendFormat("CREATE SCHEMA IF NOT EXISTS {0};\n", quote(set.Schema));
+                script.AppendFormat("CREATE TABLE {0}.{1} ({2}, PRIMARY KEY ({3}));\n",
+                    quote(set.Schema), quote(set.Table ?? set.Name), string.Join(", ", columns), string.Join(", ", key));
+            }
+            return script.ToString();
+        }
+
+        private static string quote(string name)
+        {
+            return "\"" + name.Replace("\"", "\"\"") + "\"";
+        }
+
+        private static void execute(DbConnection connection, int? commandTimeout, string sql)
+        {
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                if (commandTimeout.HasValue)
+                    command.CommandTimeout = commandTimeout.Value;
+                command.ExecuteNonQuery();
             }
         }
     }

@@ -129,6 +129,27 @@ namespace AnalyticsService.Tests
         }
 
         [Fact]
+        public void StartCreatesMissingDatabaseAndStores()
+        {
+            var server = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["Analytics"].ConnectionString);
+            string database = server.Database;
+            server.Database = "postgres";
+            NpgsqlConnection.ClearAllPools();
+            using (var connection = new NpgsqlConnection(server.ConnectionString))
+            using (var command = new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + database + "\" WITH (FORCE)", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+
+            _service.Start();
+            publish(new DetectorMessage { SourceUid = _uid, X = 1, Y = 2, Time = 100 });
+
+            Assert.True(waitFor(() => rows("DetectorSamples") == 1));
+            Assert.Equal(0, rows("HeatMapConfigurations") + rows("ZoneSamples"));
+        }
+
+        [Fact]
         public void SamplesAreStoredInTheirTables()
         {
             _service.Start();

@@ -24,6 +24,8 @@ namespace DataAccess.Tests
         static HeatMapDataWriterServiceTests()
         {
             Database.SetInitializer<Storage>(null);
+            using (var storage = new DbContextFactory<Storage>("Analytics").Create())
+                storage.Database.CreateIfNotExists();
         }
 
         public HeatMapDataWriterServiceTests()
