@@ -34,14 +34,15 @@ namespace Setup
 
                 LastExitCode = process.ExitCode;
                 // 3010 is the Windows Installer "success, reboot required" code. It counts as
-                // success and sets BNeedReboot, which these methods never reset.
+                // success, and SetRunAfterRestart stores the parameters, makes setup run again
+                // after the restart and sets BNeedReboot, which these methods never reset.
                 if (LastExitCode != 0 && LastExitCode != 3010)
                 {
                     result = Constants.InstallResult.Failure;
                 }
                 if (LastExitCode == 3010)
                 {
-                    Program.BNeedReboot = true;
+                    Program.SetRunAfterRestart();
                     Program.Logger.Info("Set bNeedReboot to true. Program needs restart.");
                 }
                 process.Close();
@@ -88,7 +89,7 @@ namespace Setup
                 }
                 if (LastExitCode == 3010)
                 {
-                    Program.BNeedReboot = true;
+                    Program.SetRunAfterRestart();
                     Program.Logger.Info("Set bNeedReboot to true. Program needs restart.");
                 }
                 process.Close();

@@ -96,23 +96,24 @@ namespace Setup
         }
 
         /// <summary>
-        /// Any value under either key counts as a pending restart. A failure reading a key is
-        /// logged and counts as nothing pending there.
+        /// The PendingFileRenameOperations value of the Session Manager key, or any value under
+        /// RunOnce, counts as a pending restart. A failure reading a key is logged and counts as
+        /// nothing pending there.
         /// </summary>
         internal static bool IsRestartPending()
         {
             try
             {
-                using (var subKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, "System\\CurrentControlSet\\Control\\Session Manager\\PendingFileRenameOperations"
+                using (var subKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, "System\\CurrentControlSet\\Control\\Session Manager"
                     , false, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
                 {
-                    if (subKey.GetValueNames().Length > 0)
+                    if (subKey.GetValue("PendingFileRenameOperations") != null)
                         return true;
                 }
             }
             catch
             {
-                Logger.Warn(@"Can't open registry key System\CurrentControlSet\Control\Session Manager\PendingFileRenameOperations");
+                Logger.Warn(@"Can't open registry key System\CurrentControlSet\Control\Session Manager");
             }
             try
             {

@@ -56,7 +56,7 @@ namespace Setup.Tests
             if (!InChild())
                 return;
             RegisterHostProduct();
-            SetValues(@"Software\Microsoft\Windows\CurrentVersion\RunOnce", "other", "pending");
+            SetValues(@"System\CurrentControlSet\Control\Session Manager", "PendingFileRenameOperations", @"\??\C:\Temp\a.tmp");
             RunSetup(form =>
             {
                 if (Message(form) != null)

@@ -53,7 +53,7 @@ namespace Setup.Tests
             PackageStructFolders.ResourcePath = Path.Combine(Temp, "Languages");
             RunSetup(form => Click(form, "OK"));
 
-            Assert.Equal(new[] { "Не удалось найти файлы дистрибутива" + PackageStructFolders.ResourcePath }, Seen);
+            Assert.Equal(new[] { "Не удалось найти файлы дистрибутива в папке " + PackageStructFolders.ResourcePath }, Seen);
         }
 
         [Fact]
@@ -62,12 +62,15 @@ namespace Setup.Tests
             if (!InChild())
                 return;
             List<string> languages = null;
+            string focused = null;
             RunSetup(form =>
             {
                 if (form is ChooseLanguage)
                 {
                     var box = Find<ComboBox>(form, "LanguageComboBox");
                     languages = languages ?? box.Items.Cast<string>().Concat(new[] { box.SelectedItem as string }).ToList();
+                    // Enter goes to the focused control: the list, so the accept button OK answers.
+                    focused = focused ?? form.ActiveControl?.Name;
                     Click(form, "OK");
                 }
                 else
@@ -75,6 +78,7 @@ namespace Setup.Tests
             });
 
             Assert.Equal(new[] { "English (United States)", "English (United States)" }, languages);
+            Assert.Equal("LanguageComboBox", focused);
             Assert.Equal("Cannot install the pack: Intellect is not installed. Install Intellect first.", Seen.Last());
         }
 

@@ -148,7 +148,7 @@ namespace Setup.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Не удалось найти файлы дистрибутива.
+        ///   Ищет локализованную строку, похожую на Не удалось найти файлы дистрибутива в папке .
         /// </summary>
         internal static string ErrorFindMstFiles {
             get {
