@@ -39,6 +39,10 @@ namespace ACTIVEXLib
 
     private void Unadvise(Predicate<_DCamMonitorEvents_SinkHelper> holds)
     {
+      // Only a sink holding this very handler is unadvised. A null handler would match a sink
+      // without one, as an empty sink does: removing null changes nothing.
+      if (holds(new _DCamMonitorEvents_SinkHelper()))
+        return;
       lock (this)
       {
         var sink = m_aEventSinkHelpers == null ? null : m_aEventSinkHelpers.Find(holds);

@@ -55,6 +55,9 @@ namespace ACTIVEXLib.Tests
             _events.OnConnectStateChanged += removedHandler;
 
             _events.OnConnectStateChanged -= removedHandler;
+            // Neither null nor a handler never added unadvises the other event's sink.
+            _events.OnMsgReceive -= null;
+            _events.OnMsgReceive -= msg => { };
             _control.Connect("127.0.0.1", "", "", "", 0);
             _events.OnConnectStateChanged -= keptHandler;
             _control.Disconnect();
