@@ -31,12 +31,12 @@ namespace NpgsqlEF6
             for (int i = 0; i < columns.Length; i++)
             {
                 var clause = (DbSetClause)insert.SetClauses[i];
-                columns[i] = "\"" + ((DbPropertyExpression)clause.Property).Property.Name + "\"";
+                columns[i] = quote(((DbPropertyExpression)clause.Property).Property.Name);
                 var constant = clause.Value as DbConstantExpression;
                 command.Parameters.AddWithValue("p" + i, constant == null ? DBNull.Value : constant.Value);
             }
-            command.CommandText = string.Format("INSERT INTO \"{0}\".\"{1}\" ({2}) VALUES ({3})",
-                set.Schema, set.Table ?? set.Name, string.Join(", ", columns),
+            command.CommandText = string.Format("INSERT INTO {0}.{1} ({2}) VALUES ({3})",
+                quote(set.Schema), quote(set.Table ?? set.Name), string.Join(", ", columns),
                 string.Join(", ", Enumerable.Range(0, columns.Length).Select(i => "@p" + i)));
             return CreateCommandDefinition(command);
         }
