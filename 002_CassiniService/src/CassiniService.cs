@@ -46,6 +46,10 @@ namespace CassiniService
 		protected override void OnStart(string[] args) {
 			base.OnStart(args);
 			startServer();
+			// startServer only logs a failure; thrown here so the service manager sees the start
+			// fail instead of a service that runs while serving nothing.
+			if (_server == null)
+				throw new Exception("Failed to start Cassini server");
 		}
 
 		protected override void OnStop() {
@@ -84,7 +88,16 @@ namespace CassiniService
 				}
 
 				_server = new CassiniDev.Server(settings.Port, settings.VirtualPath, settings.ApplicationPath, settings.Address, settings.HostName);
-				_server.Start();
+				try {
+					_server.Start();
+				}
+				catch {
+					// A server that failed to start is released, so a later start or continue is not
+					// refused as already started.
+					_server.Dispose();
+					_server = null;
+					throw;
+				}
 				logInfo("Cassini server started");
 			}
 			catch (Exception ex) {

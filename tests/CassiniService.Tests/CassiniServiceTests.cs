@@ -106,11 +106,11 @@ namespace CassiniService.Tests
         }
 
         [Fact]
-        public void BadIpIsLoggedAndNothingServed()
+        public void BadIpIsLoggedAndTheStartFails()
         {
             writeConfig("not-an-ip");
             int failed = count(log(), "Failed to start Cassini server");
-            _service.Start();
+            Assert.Throws<Exception>(() => _service.Start());
 
             Assert.Equal(failed + 1, count(log(), "Failed to start Cassini server"));
             Assert.Throws<WebException>(() => get("index.html"));
