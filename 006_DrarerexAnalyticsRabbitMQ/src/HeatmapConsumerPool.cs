@@ -446,6 +446,9 @@ namespace Drarerex.Analytics.RabbitMQ
             private void processIOError(string errorMessage, BasicDeliverEventArgs args)
             {
                 Log.Error("{0}, routing key {1}, body {2}", errorMessage, args.RoutingKey, Encoding.UTF8.GetString(args.Body.ToArray()));
+                // Requeued like a database fault, so the delivery neither stays unacknowledged nor
+                // is lost.
+                Model.BasicNack(args.DeliveryTag, false, true);
             }
 
             private void processDbException(string errorMessage, BasicDeliverEventArgs args)

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
+using Drarerex.Analytics.DataAccess.BL;
 using Drarerex.Analytics.DataContract;
 using Drarerex.Analytics.DataContract.HeatMap;
 using Drarerex.Analytics.DataContract.Messaging;
@@ -192,6 +194,42 @@ namespace AnalyticsService.Tests
             }
 
             Assert.True(waitFor(() => rows("DetectorSamples") == 1, 30));
+        }
+
+        /// <summary>
+        /// Its first write throws an IOException; it records the sources of the writes after it.
+        /// </summary>
+        private class WriterFailingOnce : IHeatMapDataWriterService
+        {
+            public readonly List<Guid> Written = new List<Guid>();
+            private bool _failed;
+
+            public void Write(ConfigurationMessage message)
+            {
+                if (!_failed)
+                {
+                    _failed = true;
+                    throw new IOException("write failed");
+                }
+                lock (Written)
+                    Written.Add(message.Source.Uid);
+            }
+
+            public void Write(DetectorMessage message) { }
+
+            public void Write(ZoneMessage message) { }
+        }
+
+        [Fact]
+        public void DeliveryWhoseWriteThrowsIOExceptionIsRequeuedAndWritten()
+        {
+            var writer = new WriterFailingOnce();
+            using (new HeatmapConsumerPool("127.0.0.1", new[] { "0" }, writer))
+            {
+                publish(configuration(100));
+
+                Assert.True(waitFor(() => { lock (writer.Written) return writer.Written.Contains(_uid); }));
+            }
         }
 
         [Fact]
