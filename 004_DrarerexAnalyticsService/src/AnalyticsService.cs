@@ -160,7 +160,7 @@ namespace Drarerex.Analytics.Service
         {
             var connectionStringSettings = ConfigurationManager.ConnectionStrings[AnalyticsConnection];
             bool isSqlCe = connectionStringSettings != null &&
-                string.Equals(connectionStringSettings.ProviderName, "System.Data.SqlClient", StringComparison.OrdinalIgnoreCase);
+                string.Equals(connectionStringSettings.ProviderName, "System.Data.SqlServerCe.4.0", StringComparison.OrdinalIgnoreCase);
 
             // The initializer must be set before the first Storage context is created, because
             // Entity Framework applies it on first use of the context type.
@@ -315,8 +315,8 @@ namespace Drarerex.Analytics.Service
         {
             // This name has to match SERVICE_NAME and serviceInstaller1.ServiceName, or the start
             // after commit targets a different or nonexistent service.
-            ServiceController sc = new ServiceController("DRAREREX.Analytics.Service");
-            sc.Start();
+            using (ServiceController sc = new ServiceController("DRAREREX.Analytics.Service"))
+                sc.Start();
         }
 
         protected override void Dispose(bool disposing)
