@@ -95,7 +95,8 @@ namespace Setup
 		/// </summary>
 		internal static string Get()
 		{
-			var result = Application.ExecutablePath +
+			// Quoted, since the path may hold spaces.
+			var result = "\"" + Application.ExecutablePath + "\"" +
 					   " /lang=\"" + Program.CurrentLanguage + "\"";
 			if (Program.IsSilentInstall)
 			{

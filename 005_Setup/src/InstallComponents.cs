@@ -270,10 +270,11 @@ namespace Setup
             {
                 if (Program.InstallationAction == Constants.InstallationAction.Repair)
                 {
-                    // The repair result is not read, so success is shown whatever it returns. Any
-                    // other action runs nothing but still reaches the finish page.
-                    ShowWaitDialog(new InstallProcessDelegate(Program.MainWorkingTable.RepairComponents));
-                    TitleDescriptionText.Text = Program.GetString("InstallSuccess");
+                    // The repair result is read like the install result above. Any other action
+                    // runs nothing but still reaches the finish page.
+                    string rValuetxt = ShowWaitDialog(new InstallProcessDelegate(Program.MainWorkingTable.RepairComponents));
+                    TitleDescriptionText.Text = string.IsNullOrEmpty(rValuetxt) ? Program.GetString("InstallSuccess")
+                        : Program.GetString("InstallFailed") + "\n" + Program.GetString(rValuetxt);
                 }
             }
 

@@ -143,9 +143,9 @@ namespace Setup
                     || (osInfo.Version.Major == 5) && (osInfo.Version.Minor == 2) && (productType == 1);
             bWinServer2003 = (osInfo.Version.Major == 5) && (osInfo.Version.Minor == 2) && (!(productType == 1));
             bWinVista = (osInfo.Version.Major == 6) && (osInfo.Version.Minor == 0) && (productType == 1);
-            // A 6.0 system whose product type is neither 1 nor 3 sets neither this flag nor
-            // bWinVista, and CheckOSInfo rejects it.
-            bWin2008 = (osInfo.Version.Major == 6) && (osInfo.Version.Minor == 0) && (productType == 3);
+            // Any 6.0 product type other than workstation (1) is Server 2008, domain controllers (2)
+            // included.
+            bWin2008 = (osInfo.Version.Major == 6) && (osInfo.Version.Minor == 0) && (!(productType == 1));
             bWin7_Server2008R2 = (osInfo.Version.Major == 6) && (osInfo.Version.Minor == 1);
             bWin8_WinServer2012 = (osInfo.Version.Major == 6) && (osInfo.Version.Minor == 2);
             bWin81_WinServer2012R2 = (osInfo.Version.Major == 6) && (osInfo.Version.Minor == 3);

@@ -99,6 +99,7 @@ namespace Setup
         {
             Program.Logger.Info("");
             Program.Logger.Info("START COMPONENTS REPAIR");
+            string strResult = "";
             IPrerequisite component;
             string cmdLine;
             Constants.InstallStatus installStatus;
@@ -123,11 +124,14 @@ namespace Setup
 
                     resultStatus = component.Install(component.StartExecutablePath, cmdLine);
                     dataRow["InstallResult"] = resultStatus;
+                    // The first failed component is returned; the others still run.
+                    if (resultStatus == Constants.InstallResult.Failure && strResult == "")
+                        strResult = dataRow["ID"].ToString();
                 }
             }
             Program.Logger.Info("STOP COMPONENTS REPAIR");
-            // Always empty; each component's outcome is kept only in its InstallResult column.
-            return "";
+            // Empty when every component succeeded, else the ID of the first that failed.
+            return strResult;
         }
 
         /// <summary>

@@ -180,6 +180,28 @@ namespace Setup.Tests
         }
 
         [Fact]
+        public void FailedRepairInTheDialogIsShownOnTheFinishPage()
+        {
+            if (!InChild())
+                return;
+            RegisterHostProduct();
+            RegisterBaseProduct();
+            registerPrerequisites();
+            Environment.SetEnvironmentVariable("INSTALLER_STUB_EXIT", "msiexec.exe=5");
+            RunSetup(form =>
+            {
+                if (form is RemoveRepairDialog)
+                    Click(form, "Next");
+                else
+                    installThroughTheUi(form,
+                        grid => grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == "BaseProduct").Cells[3].Value = true);
+            });
+
+            Assert.StartsWith("msiexec.exe /fa " + Bin, Installers.Single());
+            Assert.Equal("Installation failed.\nAnalytics Pack", _finish);
+        }
+
+        [Fact]
         public void RemoveInTheDialogRunsTheUninstallAndShowsTheFinishDialog()
         {
             if (!InChild())

@@ -40,7 +40,7 @@ namespace Setup.Prerequisites
 
         public SetupOSInfo.Platform Platform
         {
-            get { return SetupOSInfo.Platform.x86; }
+            get { return SetupOSInfo.Platform.amd64; }
         }
 
         /// <summary>
