@@ -224,7 +224,7 @@ namespace AnalyticsService.Tests
         public void DeliveryWhoseWriteThrowsIOExceptionIsRequeuedAndWritten()
         {
             var writer = new WriterFailingOnce();
-            using (new HeatmapConsumerPool("127.0.0.1", new[] { "0" }, writer))
+            using (new HeatmapConsumerPool("127.0.0.1", new[] { ((uint)_uid.GetHashCode() % Helper.SourceGroupsCount).ToString() }, writer))
             {
                 publish(configuration(100));
 
