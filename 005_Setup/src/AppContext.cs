@@ -68,7 +68,7 @@ namespace Setup
 			//При этом не удаляются продукты, которые уже имеются.
 			Program.IsToRemoveAll = Program.CmdParams.IsToRemoveAll;
 			// Debug is on with /debug or with a stored DEBUG value of "1".
-			Program.IsDebug = Program.CmdParams.Debug || (RegistryParams.Get("DEBUG") == "1");
+			Program.IsDebug = Program.CmdParams.Debug || (RegistryParams.Get(RegistryParams.DEBUG) == "1");
 
             if (!String.IsNullOrEmpty(Program.CmdParams.CMD))
             {
@@ -80,7 +80,7 @@ namespace Setup
             }
             else
             {
-            	Program.CurrentInstallCommandLine += " " + RegistryParams.Get("CMD");
+            	Program.CurrentInstallCommandLine += " " + RegistryParams.Get(RegistryParams.CMD);
 				Program.Logger.Info("Add to CurrentInstallCommandLine CMD value from registry. " + 
 					"CurrentInstallCommandLine = " + Program.CurrentInstallCommandLine);
             }
@@ -105,8 +105,8 @@ namespace Setup
 			}
 
 			//Если параметры ADD или REMOVE не указаны, то устанавливаем их значения, которые хранятся в реестре.
-			Program.CurrentAddComponents = String.IsNullOrEmpty(Program.CmdParams.AddList) ? RegistryParams.Get("ADD") : Program.CmdParams.AddList;
-			Program.CurrentRemoveComponents = String.IsNullOrEmpty(Program.CmdParams.RemoveList) ? RegistryParams.Get("REMOVE") : Program.CmdParams.RemoveList;
+			Program.CurrentAddComponents = String.IsNullOrEmpty(Program.CmdParams.AddList) ? RegistryParams.Get(RegistryParams.ADD) : Program.CmdParams.AddList;
+			Program.CurrentRemoveComponents = String.IsNullOrEmpty(Program.CmdParams.RemoveList) ? RegistryParams.Get(RegistryParams.REMOVE) : Program.CmdParams.RemoveList;
 
 			// Stored parameters are cleared before a silent install. Oldversion is not Installed,
 			// so it also installs silently with UpgradeOldVersion.
@@ -210,10 +210,10 @@ namespace Setup
 				Program.CurrentCulture = Thread.CurrentThread.CurrentUICulture;
 				Program.CurrentLanguage = Program.CurrentCulture.TwoLetterISOLanguageName;
 			}
-			else if (IsCultureFilesExist("en"))
+			else if (IsCultureFilesExist(Constants.DefaultCultureName))
 			{
-				Program.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("en");
-				Program.CurrentLanguage = "en";
+				Program.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(Constants.DefaultCultureName);
+				Program.CurrentLanguage = Constants.DefaultCultureName;
 			}
 			else
 			{
@@ -280,7 +280,7 @@ namespace Setup
 			string languageTransformFile = Path.Combine(languageDirecory, cultureName + Constants.TransformFileExtension);
 			var resourceFileName = Path.Combine(languageDirecory, Constants.ResourceName + ".resources.dll");
 
-			return (File.Exists(languageTransformFile) || cultureName == "en") && File.Exists(resourceFileName);
+			return (File.Exists(languageTransformFile) || cultureName == Constants.DefaultCultureName) && File.Exists(resourceFileName);
 		}
 
 		public static void ShowDlg()

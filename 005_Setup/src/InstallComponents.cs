@@ -259,7 +259,7 @@ namespace Setup
                         Program.BNeedReboot = Program.IsRestartPending();
                     }
 
-                    RegistryParams.ClearRunOnce("setup.exe");
+                    RegistryParams.ClearRunOnce(Constants.ExeName);
                 }
                 else
                 {

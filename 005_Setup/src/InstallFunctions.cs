@@ -36,11 +36,11 @@ namespace Setup
                 // 3010 is the Windows Installer "success, reboot required" code. It counts as
                 // success, and SetRunAfterRestart stores the parameters, makes setup run again
                 // after the restart and sets BNeedReboot, which these methods never reset.
-                if (LastExitCode != 0 && LastExitCode != 3010)
+                if (LastExitCode != Constants.MsiReturnOk && LastExitCode != Constants.MsiReturnRebootNeed)
                 {
                     result = Constants.InstallResult.Failure;
                 }
-                if (LastExitCode == 3010)
+                if (LastExitCode == Constants.MsiReturnRebootNeed)
                 {
                     Program.SetRunAfterRestart();
                     Program.Logger.Info("Set bNeedReboot to true. Program needs restart.");
@@ -83,11 +83,11 @@ namespace Setup
 
                 LastExitCode = process.ExitCode;
                 // Uses the same exit-code rules as InstallSingleProcess.
-                if (LastExitCode != 0 && LastExitCode != 3010)
+                if (LastExitCode != Constants.MsiReturnOk && LastExitCode != Constants.MsiReturnRebootNeed)
                 {
                     result = Constants.InstallResult.Failure;
                 }
-                if (LastExitCode == 3010)
+                if (LastExitCode == Constants.MsiReturnRebootNeed)
                 {
                     Program.SetRunAfterRestart();
                     Program.Logger.Info("Set bNeedReboot to true. Program needs restart.");

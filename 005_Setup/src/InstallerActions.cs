@@ -55,7 +55,7 @@ namespace Setup
             try
             {
                 // Reads the 32-bit registry view.
-                using (var advKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\Analytics Pack", false, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
+                using (var advKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, Constants.ProductUninstallRegKey, false, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
                 {
                     string uninstallStr = advKey.GetValue("UninstallString").ToString();
                     if (!string.IsNullOrEmpty(uninstallStr))
@@ -71,7 +71,7 @@ namespace Setup
             {
                 // A missing key or value throws above and ends up here, so it is only logged and
                 // the uninstall does not run.
-                Program.Logger.Warn(string.Format("Can't open registry key {0}.", "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\Analytics Pack"));
+                Program.Logger.Warn(string.Format("Can't open registry key {0}.", Constants.ProductUninstallRegKey));
             }
         }
     }

@@ -52,9 +52,9 @@ namespace Setup
 
         public static string LogOptions
         {
-            // Debug builds request full verbose installer logging; otherwise only status messages
-            // are logged.
-            get { return IsDebug ? "/Liwrmo!vepacux+" : "/Li"; }
+            // Debug logging (/debug or its box) requests full verbose installer logging; otherwise
+            // only status messages are logged.
+            get { return IsDebug ? Constants.DebugLogOptions : Constants.DefaultLogOptions; }
         }
 
         [STAThread]
@@ -91,7 +91,7 @@ namespace Setup
         {
             // The mutex is kept in a static field for the whole run. Changing its name would let
             // old and new setups run side by side. WaitOne(0) returns at once instead of waiting.
-            _mutex = new Mutex(false, @"Analytics PackDRAREREXSetupExeRunOnce_{26EC93C2-7C88-4AE7-B2ED-3CCD650E54B3}");
+            _mutex = new Mutex(false, Constants.MutexName);
             return _mutex.WaitOne(0, false);
         }
 
@@ -117,7 +117,7 @@ namespace Setup
             }
             try
             {
-                using (var subKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, "Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce"
+                using (var subKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, Constants.RunOnceRegKey
                     , false, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
                 {
                     if (subKey.GetValueNames().Length > 0)
@@ -136,7 +136,7 @@ namespace Setup
             // Parameters are saved before the RunOnce entry is written, so the run after the
             // restart can find them.
             RegistryParams.SaveAll();
-            RegistryParams.SetRunOnce("setup.exe", CommandParams.Get());
+            RegistryParams.SetRunOnce(Constants.ExeName, CommandParams.Get());
             BNeedReboot = true;
         }
     }

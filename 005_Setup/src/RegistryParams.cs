@@ -21,7 +21,7 @@ namespace Setup
         public static string Get(string paramName)
         {
             string retVal = "";
-            const string setupSubkey = "SOFTWARE\\NorviVio\\AnalyticsPack\\Setup";
+            const string setupSubkey = Constants.ProductSetupRegKey;
             try
             {
                 using (RegistryKey setupKey = Registry.LocalMachine.OpenSubKey(setupSubkey, true))
@@ -46,7 +46,7 @@ namespace Setup
 
         public static void Save(string paramName, string paramValue)
         {
-            const string setupSubkey = "SOFTWARE\\NorviVio\\AnalyticsPack\\Setup";
+            const string setupSubkey = Constants.ProductSetupRegKey;
             try
             {
                 // CreateSubKey creates the key on first use and opens it otherwise.
@@ -81,8 +81,8 @@ namespace Setup
         {
             try
             {
-                using (RegistryKey runOnceparent = RegistryHelper.OpenSubKey(Registry.LocalMachine, "Software\\Microsoft\\Windows\\CurrentVersion", true, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
-                using (RegistryKey runOnceSubKey = runOnceparent.CreateSubKey("RunOnce"))
+                using (RegistryKey runOnceparent = RegistryHelper.OpenSubKey(Registry.LocalMachine, Constants.RunOnceParentRegKey, true, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
+                using (RegistryKey runOnceSubKey = runOnceparent.CreateSubKey(Constants.RunOnceKeyName))
                 {
                     Program.Logger.Info("Created runonce key.");
                 }
@@ -103,8 +103,8 @@ namespace Setup
             {
                 Program.Logger.Info("Set program to run after reboot. Command line: " + CommandLine);
 
-                using (RegistryKey runOnceparent = RegistryHelper.OpenSubKey(Registry.LocalMachine, "Software\\Microsoft\\Windows\\CurrentVersion", true, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
-                using (RegistryKey runOnceSubKey = runOnceparent.CreateSubKey("RunOnce"))
+                using (RegistryKey runOnceparent = RegistryHelper.OpenSubKey(Registry.LocalMachine, Constants.RunOnceParentRegKey, true, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
+                using (RegistryKey runOnceSubKey = runOnceparent.CreateSubKey(Constants.RunOnceKeyName))
                 {
                     runOnceSubKey.SetValue(ExeName, CommandLine, RegistryValueKind.String);
                     Program.Logger.Info("RunOnce value was set.");
@@ -123,7 +123,7 @@ namespace Setup
         /// </summary>
         public static void RemoveParamsFromRegistry()
         {
-            const string setupSubkey = "SOFTWARE\\NorviVio\\AnalyticsPack\\InstallPropertyInfo";
+            const string setupSubkey = Constants.ProductSetupPropertyRegKey;
             try
             {
                 using (RegistryKey setupKey = Registry.LocalMachine.OpenSubKey(setupSubkey, true))
@@ -162,7 +162,7 @@ namespace Setup
         /// </summary>
         public static void SetWinInstallerPolicy(string PolicyName, int Value)
         {
-            const string setupSubkey = "SOFTWARE\\Policies\\Microsoft\\Windows";
+            const string setupSubkey = Constants.WindowsPoliciesRegKey;
             try
             {
                 Program.Logger.Info(string.Format("Set Windows Installer Policy: {0}. Value: {1}", PolicyName, Value));
@@ -187,7 +187,7 @@ namespace Setup
             {
                 Program.Logger.Info("Install succeeded. Clear RunOnce key.");
 
-                using (RegistryKey runOnceparent = RegistryHelper.OpenSubKey(Registry.LocalMachine, "Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce", true, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
+                using (RegistryKey runOnceparent = RegistryHelper.OpenSubKey(Registry.LocalMachine, Constants.RunOnceRegKey, true, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
                 {
                     runOnceparent.DeleteValue(filename);
                 }

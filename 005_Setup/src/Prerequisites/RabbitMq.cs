@@ -98,7 +98,7 @@ namespace Setup.Prerequisites
 
         public Constants.InstallResult Install(string path, string cmdLine)
         {
-            string pathCommon = Path.Combine(Environment.GetEnvironmentVariable("CommonProgramFiles"), "NorviVio");
+            string pathCommon = Path.Combine(Environment.GetEnvironmentVariable("CommonProgramFiles"), Constants.ManufacturerName);
             string pathRabbitMq = Path.Combine(pathCommon, "RabbitMQ");
 
             // Written machine-wide so later sessions and the service see it. The machine-level
