@@ -19,43 +19,43 @@ namespace Setup
 		public string LANG
 		{
 			// Example: "/lang=de" gives "de"; null when the switch is absent.
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/lang=")) return x.Remove(0, 6); return null; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.Lang)) return x.Remove(0, ParamNames.Lang.Length); return null; }
 		}
 
 		public bool NoRestart
 		{
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/norestart")) return true; return false; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.NoRestart)) return true; return false; }
 		}
 
 		public bool Debug
 		{
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/debug")) return true; return false; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.Debug)) return true; return false; }
 		}
 
 		public bool noOSCheck
 		{
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/nooscheck")) return true; return false; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.NoOsCheck)) return true; return false; }
 		}
 
 		public string CMD
 		{
 			// Single quotes become double quotes, so /cmd=PROP='a b' yields PROP="a b".
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/cmd=")) return x.Remove(0, 5).Replace('\'', '"'); return ""; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.Cmd)) return x.Remove(0, ParamNames.Cmd.Length).Replace('\'', '"'); return ""; }
 		}
 
 		public string AddList
 		{
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/add=")) return x.Remove(0, 5); return ""; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.Add)) return x.Remove(0, ParamNames.Add.Length); return ""; }
 		}
 
 		public string RemoveList
 		{
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/remove=")) return x.Remove(0, 8); return ""; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.Remove)) return x.Remove(0, ParamNames.Remove.Length); return ""; }
 		}
 
 		public bool IsToRemoveAll
 		{
-			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(@"/removeall")) return true; return false; }
+			get { foreach (string x in _arguments) if (x.ToLower().StartsWith(ParamNames.RemoveAll)) return true; return false; }
 		}
 
 		/// <summary>

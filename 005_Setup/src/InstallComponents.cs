@@ -77,7 +77,7 @@ namespace Setup
             int level;
             foreach (DataRow packRow in Program.MainWorkingTable.InstallationTbl.Rows)
             {
-                level = (int)packRow["Level"];
+                level = (int)packRow[InstallationTable.TableColumns.Level];
                 // Climbs currentLevel - level + 1 steps, so the next row is added beside the last
                 // node at its level. Example: levels 0,1,1,0 give a root with two children, then a
                 // second root.
@@ -150,11 +150,11 @@ namespace Setup
         {
             DataGridViewRow row = new DataGridViewRow();
             DataGridViewTextBoxCell nameCell = new DataGridViewTextBoxCell();
-            string locName = Program.GetString(nodeRow["ID"].ToString());
+            string locName = Program.GetString(nodeRow[InstallationTable.TableColumns.Id].ToString());
             // Without a localized string the raw ID is shown.
             if (string.IsNullOrEmpty(locName))
             {
-                locName = nodeRow["ID"].ToString();
+                locName = nodeRow[InstallationTable.TableColumns.Id].ToString();
             }
             nameCell.Value = locName;
 
@@ -162,12 +162,12 @@ namespace Setup
             string isInstTxt = "";
             // Only distributive rows get a status text, a style or a lock. Other rows keep an
             // empty status and stay editable.
-            if ((bool)nodeRow["IsDistributive"])
+            if ((bool)nodeRow[InstallationTable.TableColumns.IsDistributive])
             {
                 Constants.InstallStatus isInstalled = (Constants.InstallStatus)nodeRow["InstallStatus"];
 
                 isInstTxt = Program.GetString(isInstalled.ToString());
-                if ((bool)nodeRow["Need"])
+                if ((bool)nodeRow[InstallationTable.TableColumns.Need])
                 {
                     nameCell.Style = CellStyles.ReadOnlyStyle;
                     isInstalledCell.Style = CellStyles.ReadOnlyStyle;
@@ -184,7 +184,7 @@ namespace Setup
                         }
                     case Constants.InstallStatus.Absent:
                         {
-                            row.ReadOnly = (bool)nodeRow["Need"];
+                            row.ReadOnly = (bool)nodeRow[InstallationTable.TableColumns.Need];
                             break;
                         }
                     case Constants.InstallStatus.Newerversion:
@@ -204,7 +204,7 @@ namespace Setup
 
             isInstalledCell.Value = isInstTxt;
             DataGridViewDisableCheckBoxCell isToInstallCell = new DataGridViewDisableCheckBoxCell();
-            isToInstallCell.Value = nodeRow["IsToInstall"];
+            isToInstallCell.Value = nodeRow[InstallationTable.TableColumns.IsToInstall];
             // Here row.ReadOnly only decides whether the check box is disabled.
             if (row.ReadOnly) 
             {
@@ -212,7 +212,7 @@ namespace Setup
             }
 
             DataGridViewTextBoxCell IDCell = new DataGridViewTextBoxCell();
-            IDCell.Value = nodeRow["ID"].ToString();
+            IDCell.Value = nodeRow[InstallationTable.TableColumns.Id].ToString();
 
             row.Cells.Add(nameCell);
             row.Cells.Add(isInstalledCell);
@@ -224,7 +224,7 @@ namespace Setup
             node.ImageIndex = 1;
             // Every rebuild, including the one after an install run, resets distributive rows to
             // Failure.
-            if ((bool)nodeRow["IsDistributive"])
+            if ((bool)nodeRow[InstallationTable.TableColumns.IsDistributive])
             {
                 nodeRow["InstallResult"] = Constants.InstallResult.Failure;
             }

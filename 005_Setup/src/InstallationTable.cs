@@ -12,8 +12,7 @@ namespace Setup
         #region Константы
 
         /// <summary>
-        /// These names must stay equal to the literals used when the columns are created in the
-        /// constructor, or lookups by constant will fail.
+        /// The names of the columns that the constructor creates.
         /// </summary>
         public class TableColumns
         {
@@ -102,13 +101,13 @@ namespace Setup
             // exact order and type: ID, Need, Level, ParentID, IsDistributive, IsToInstall,
             // IsToInstallIfOldVersion.
             InstallationTbl = new DataTable();
-            InstallationTbl.Columns.Add("ID", typeof (string));
-            InstallationTbl.Columns.Add("Need", typeof (bool));
-            InstallationTbl.Columns.Add("Level", typeof (int));
-            InstallationTbl.Columns.Add("ParentID", typeof (string));
-            InstallationTbl.Columns.Add("IsDistributive", typeof (bool));
-            InstallationTbl.Columns.Add("IsToInstall", typeof (bool));
-            InstallationTbl.Columns.Add("IsToInstallIfOldVersion", typeof (bool));
+            InstallationTbl.Columns.Add(TableColumns.Id, typeof (string));
+            InstallationTbl.Columns.Add(TableColumns.Need, typeof (bool));
+            InstallationTbl.Columns.Add(TableColumns.Level, typeof (int));
+            InstallationTbl.Columns.Add(TableColumns.ParentId, typeof (string));
+            InstallationTbl.Columns.Add(TableColumns.IsDistributive, typeof (bool));
+            InstallationTbl.Columns.Add(TableColumns.IsToInstall, typeof (bool));
+            InstallationTbl.Columns.Add(TableColumns.IsToInstallIfOldVersion, typeof (bool));
 
             // Must be assigned before filling, because the fill chooses the prerequisite set by
             // platform.

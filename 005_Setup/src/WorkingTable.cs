@@ -29,12 +29,12 @@ namespace Setup
             foreach (DataRow dataRow in InstallationTbl.Rows)
             {
                 // Rows without a distributive are never probed, so their InstallStatus stays null.
-                if ((bool)dataRow["IsDistributive"])
+                if ((bool)dataRow[TableColumns.IsDistributive])
                 {
-                    component = _componentsInfoTbl.GetDataById(dataRow["ID"].ToString());
+                    component = _componentsInfoTbl.GetDataById(dataRow[TableColumns.Id].ToString());
                     if (component != null)
                     {
-                        Program.Logger.Info("Start checking " + dataRow["ID"]);
+                        Program.Logger.Info("Start checking " + dataRow[TableColumns.Id]);
                         resultStatus = component.IsInstalled(component.DistrPath);
                         dataRow["InstallStatus"] = resultStatus;
                         // Absent and Noinfo keep the row's selection; any other status deselects
@@ -45,14 +45,14 @@ namespace Setup
                             case Constants.InstallStatus.Noinfo:
                                 break;
                             default:
-                                dataRow["IsToInstall"] = false;
+                                dataRow[TableColumns.IsToInstall] = false;
                                 break;
                         }
                         // Must follow the switch: an outdated component is reselected only when
                         // its row allows upgrading.
-                        if (resultStatus == Constants.InstallStatus.Oldversion && (bool)(dataRow["IsToInstallIfOldVersion"]))
-                            dataRow["IsToInstall"] = true;
-                        Program.Logger.Info(dataRow["ID"] + ": Status " + resultStatus + " IsToInstall: " + dataRow["IsToInstall"]);
+                        if (resultStatus == Constants.InstallStatus.Oldversion && (bool)(dataRow[TableColumns.IsToInstallIfOldVersion]))
+                            dataRow[TableColumns.IsToInstall] = true;
+                        Program.Logger.Info(dataRow[TableColumns.Id] + ": Status " + resultStatus + " IsToInstall: " + dataRow[TableColumns.IsToInstall]);
                     }
                 }
             }
@@ -68,25 +68,25 @@ namespace Setup
             Constants.InstallResult resultStatus;
             foreach (DataRow dataRow in InstallationTbl.Rows)
             {
-                component = _componentsInfoTbl.GetDataById(dataRow["ID"].ToString());
-                if ((component != null) && ((bool)dataRow["IsToInstall"]))
+                component = _componentsInfoTbl.GetDataById(dataRow[TableColumns.Id].ToString());
+                if ((component != null) && ((bool)dataRow[TableColumns.IsToInstall]))
                 {
-                    Program.Logger.Info("Start installing " + dataRow["ID"]);
+                    Program.Logger.Info("Start installing " + dataRow[TableColumns.Id]);
                     if (dlg != null)
-                        dlg.SetText(Program.GetString("Installing") + " " + Program.GetString(dataRow["ID"].ToString()));
+                        dlg.SetText(Program.GetString("Installing") + " " + Program.GetString(dataRow[TableColumns.Id].ToString()));
                     resultStatus = component.Install(component.StartExecutablePath, component.InstallCommandLine);
                     dataRow["InstallResult"] = resultStatus;
                     // Only a failed install of a needed component that was absent or outdated
                     // stops the loop. Optional components and failed reinstalls carry on. An empty
                     // result means no blocking failure.
                     if (
-                        (resultStatus == Constants.InstallResult.Failure) && ((bool)(dataRow["Need"])) &&
+                        (resultStatus == Constants.InstallResult.Failure) && ((bool)(dataRow[TableColumns.Need])) &&
                         (((Constants.InstallStatus)dataRow["InstallStatus"] == Constants.InstallStatus.Absent) ||
                          ((Constants.InstallStatus)dataRow["InstallStatus"] == Constants.InstallStatus.Oldversion)))
                     {
-                        //Can't switch to strResult = Program.GetString(dataRow["ID"].ToString()); because it's localized
-                        strResult = dataRow["ID"].ToString();
-                        Program.Logger.Error("Error installing " + dataRow["ID"], false);
+                        //Can't switch to strResult = Program.GetString(dataRow[TableColumns.Id].ToString()); because it's localized
+                        strResult = dataRow[TableColumns.Id].ToString();
+                        Program.Logger.Error("Error installing " + dataRow[TableColumns.Id], false);
                         break;
                     }
                 }
@@ -106,8 +106,8 @@ namespace Setup
             Constants.InstallResult resultStatus;
             foreach (DataRow dataRow in InstallationTbl.Rows)
             {
-                component = _componentsInfoTbl.GetDataById(dataRow["ID"].ToString());
-                if ((component != null) && ((bool)dataRow["IsToInstall"]))
+                component = _componentsInfoTbl.GetDataById(dataRow[TableColumns.Id].ToString());
+                if ((component != null) && ((bool)dataRow[TableColumns.IsToInstall]))
                 {
                     cmdLine = "";
                     installStatus = (Constants.InstallStatus) dataRow["InstallStatus"];
@@ -126,7 +126,7 @@ namespace Setup
                     dataRow["InstallResult"] = resultStatus;
                     // The first failed component is returned; the others still run.
                     if (resultStatus == Constants.InstallResult.Failure && strResult == "")
-                        strResult = dataRow["ID"].ToString();
+                        strResult = dataRow[TableColumns.Id].ToString();
                 }
             }
             Program.Logger.Info("STOP COMPONENTS REPAIR");
@@ -143,18 +143,18 @@ namespace Setup
         {
             foreach (DataRow dataRow in InstallationTbl.Rows)
             {
-                if (string.Compare((string)dataRow["ID"], idStr) == 0)
+                if (string.Compare((string)dataRow[TableColumns.Id], idStr) == 0)
                 {
                     if (setIfInstalled)
-                        dataRow["IsToInstall"] = isToInstall;
+                        dataRow[TableColumns.IsToInstall] = isToInstall;
                     else
                     {
-                        if (!(bool)dataRow["IsDistributive"])
+                        if (!(bool)dataRow[TableColumns.IsDistributive])
                             break;
                         var itemInstallStatus = (Constants.InstallStatus)dataRow["InstallStatus"];
                         if (itemInstallStatus != Constants.InstallStatus.Installed)
                         {
-                            dataRow["IsToInstall"] = isToInstall;
+                            dataRow[TableColumns.IsToInstall] = isToInstall;
                         }
                     }
                     break;
@@ -182,10 +182,10 @@ namespace Setup
             RemoveComponents = "";
             foreach (DataRow dr in InstallationTbl.Rows)
             {
-                if ((bool)dr["IsToInstall"])
-                    AddComponents += dr["ID"] + " ";
+                if ((bool)dr[TableColumns.IsToInstall])
+                    AddComponents += dr[TableColumns.Id] + " ";
                 else
-                    RemoveComponents += dr["ID"] + " ";
+                    RemoveComponents += dr[TableColumns.Id] + " ";
             }
         }
     }
