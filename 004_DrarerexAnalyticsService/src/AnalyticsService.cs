@@ -107,7 +107,7 @@ namespace Drarerex.Analytics.Service
                 {
                     initializeContainer();
 
-                    _heatmapConsumerGroup = new HeatmapConsumerPool(
+                    _heatmapConsumerPool = new HeatmapConsumerPool(
                         HeatMapConfigSection.Instance.RabbitHost,
                         (from c in HeatMapConfigSection.Instance.Consumers.Cast<HeatMapConfigSection.ConsumerConfig>()
                         select c.SourceGroup).ToArray(),
@@ -137,10 +137,10 @@ namespace Drarerex.Analytics.Service
                 // The pool is disposed before the container because its writer service was
                 // resolved from the container. Each field is nulled afterwards so a second OnStop
                 // call does nothing.
-                if (_heatmapConsumerGroup != null)
+                if (_heatmapConsumerPool != null)
                 {
-                    _heatmapConsumerGroup.Dispose();
-                    _heatmapConsumerGroup = null;
+                    _heatmapConsumerPool.Dispose();
+                    _heatmapConsumerPool = null;
                 }
 
                 if (_container != null)
@@ -197,7 +197,7 @@ namespace Drarerex.Analytics.Service
             components = new Container();
         }
 
-        private System.IDisposable _heatmapConsumerGroup;
+        private System.IDisposable _heatmapConsumerPool;
         private static IUnityContainer _container;
         private IContainer components;
     }

@@ -5,6 +5,6 @@ namespace PostgresCustomActions
         /// <summary>
         /// Renaming this value does not rename an already registered Windows service.
         /// </summary>
-        public const string PostresServiceName = "obvetix_postgres_analytics_db_service";
+        public const string PostgresServiceName = "obvetix_postgres_analytics_db_service";
     }
 }

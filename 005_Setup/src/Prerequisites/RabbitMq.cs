@@ -59,10 +59,10 @@ namespace Setup.Prerequisites
             {
                 // Read through the 32-bit registry view. A missing key or DisplayVersion value
                 // throws; the catch logs it and falls through to the file-based check below.
-                using (RegistryKey currentUserKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, INSTALL_REGKEY, false, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
+                using (RegistryKey uninstallKey = RegistryHelper.OpenSubKey(Registry.LocalMachine, INSTALL_REGKEY, false, RegistryHelper.RegWow64Options.KEY_WOW64_32KEY))
                 {
-                    var rabbituMqVersion = currentUserKey.GetValue("DisplayVersion").ToString();
-                    if (!string.IsNullOrEmpty(rabbituMqVersion))
+                    var rabbitMqVersion = uninstallKey.GetValue("DisplayVersion").ToString();
+                    if (!string.IsNullOrEmpty(rabbitMqVersion))
                     {
                         string mainExePath = Path.Combine(Application.StartupPath, DistrPath);
 
@@ -75,7 +75,7 @@ namespace Setup.Prerequisites
                             ver = new Version(info.ProductVersion);
                         }
 
-                        System.Version registryVer = new Version(rabbituMqVersion);
+                        System.Version registryVer = new Version(rabbitMqVersion);
 
                         if (ver == registryVer)
                             return Constants.InstallStatus.Installed;

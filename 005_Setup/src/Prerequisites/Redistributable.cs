@@ -44,7 +44,7 @@ namespace Setup.Prerequisites
         public override string DistrPath { get { return @"Redist\Postgres\postgresql-windows.exe"; } }
         public override string InstallCommandLine
         {
-            get { return "--mode unattended --unattendedmodeui none --servicename " + PostgresCustomActions.Constants.PostresServiceName; }
+            get { return "--mode unattended --unattendedmodeui none --servicename " + PostgresCustomActions.Constants.PostgresServiceName; }
         }
         public override SetupOSInfo.Platform Platform { get { return SetupOSInfo.Platform.all; } }
         protected override string UninstallRegKey { get { return Constants.WindowsUninstallRegKey + "PostgreSQL"; } }
