@@ -180,8 +180,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("IsConnected", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.IsConnected();
-            return retVal;
+            return ocx.IsConnected();
         }
         
         /// <summary>
@@ -193,8 +192,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("SendRawMessage", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.SendRawMessage(msg);
-            return retVal;
+            return ocx.SendRawMessage(msg);
         }
         
         public virtual int DoReactMonitor(string react_string)
@@ -203,8 +201,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("DoReactMonitor", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.DoReactMonitor(react_string);
-            return retVal;
+            return ocx.DoReactMonitor(react_string);
         }
         
         /// <summary>
@@ -216,8 +213,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("ShowCam", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.ShowCam(cam_id, compress, show);
-            return retVal;
+            return ocx.ShowCam(cam_id, compress, show);
         }
         
         public virtual int Disconnect()
@@ -226,8 +222,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("Disconnect", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.Disconnect();
-            return retVal;
+            return ocx.Disconnect();
         }
         
         public virtual int RemoveAllCams()
@@ -236,8 +231,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("RemoveAllCams", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.RemoveAllCams();
-            return retVal;
+            return ocx.RemoveAllCams();
         }
         
         public virtual string GetCurIP()
@@ -246,8 +240,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("GetCurIP", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string retVal = ocx.GetCurIP();
-            return retVal;
+            return ocx.GetCurIP();
         }
         
         public virtual void SetCallBackOptions(int cam_id, int options)
@@ -269,8 +262,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("SendRawMessageEx", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.SendRawMessageEx(type, id, action, paramsFormat, ref @params);
-            return retVal;
+            return ocx.SendRawMessageEx(type, id, action, paramsFormat, ref @params);
         }
         
         /// <summary>
@@ -283,8 +275,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("GetCamProcessing", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.GetCamProcessing(cam, property, value);
-            return retVal;
+            return ocx.GetCamProcessing(cam, property, value);
         }
         
         public virtual int SetCamProcessing(int cam, int property, int value)
@@ -293,8 +284,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("SetCamProcessing", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.SetCamProcessing(cam, property, value);
-            return retVal;
+            return ocx.SetCamProcessing(cam, property, value);
         }
         
         public virtual int SetCamSize(int cam, int w, int h)
@@ -303,8 +293,7 @@ namespace AxACTIVEXLib
             {
                 throw new AxHost.InvalidActiveXStateException("SetCamSize", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int retVal = ocx.SetCamSize(cam, w, h);
-            return retVal;
+            return ocx.SetCamSize(cam, w, h);
         }
         
         public virtual void AboutBox()

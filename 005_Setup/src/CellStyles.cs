@@ -41,11 +41,10 @@ namespace Setup
 		{
 			get
 			{
-				var cellStyle = new DataGridViewCellStyle
+				return new DataGridViewCellStyle
 				{
 					Font = new Font(new FontFamily("Tahoma"), 8, FontStyle.Italic)
 				};
-				return cellStyle;
 			}
 		}
 	}
