@@ -15,10 +15,8 @@ namespace CassiniService {
 			var serviceInstaller = new ServiceInstaller();
 			serviceInstaller.DisplayName = "Cassini Service";
 			serviceInstaller.StartType = ServiceStartMode.Automatic;
-			// Must match CassiniService.SERVICE_NAME, or ServiceBase.Run registers under a name
-			// the installed service does not have.
-			serviceInstaller.ServiceName = "Cassini Service";
-			serviceInstaller.Description = "Cassini ASP.NET web server";
+			serviceInstaller.ServiceName = CassiniService.SERVICE_NAME;
+			serviceInstaller.Description = CassiniService.SERVICE_DESCRIPTION;
 
 			Installers.Add(processInstaller);
 			Installers.Add(serviceInstaller);

@@ -313,9 +313,7 @@ namespace Drarerex.Analytics.Service
 
         void ProjectInstaller_Committed(object sender, InstallEventArgs e)
         {
-            // This name has to match SERVICE_NAME and serviceInstaller1.ServiceName, or the start
-            // after commit targets a different or nonexistent service.
-            using (ServiceController sc = new ServiceController("DRAREREX.Analytics.Service"))
+            using (ServiceController sc = new ServiceController(AnalyticsService.SERVICE_NAME))
                 sc.Start();
         }
 
@@ -340,7 +338,7 @@ namespace Drarerex.Analytics.Service
             // 
             // serviceInstaller1
             // 
-            this.serviceInstaller1.ServiceName = "DRAREREX.Analytics.Service";
+            this.serviceInstaller1.ServiceName = AnalyticsService.SERVICE_NAME;
             // 
             // ProjectInstaller
             // 

@@ -88,8 +88,8 @@ namespace Drarerex.Analytics.RabbitMQ
         }
 
         /// <summary>
-        /// A one-shot timer, since period -1 disables repeats. It is passed to the callback as
-        /// state so the callback can dispose it.
+        /// A one-shot timer, since an infinite period disables repeats. It is passed to the
+        /// callback as state so the callback can dispose it.
         /// </summary>
         private void startTryToConnect(int dueTime)
         {
@@ -97,7 +97,7 @@ namespace Drarerex.Analytics.RabbitMQ
             Timer timer = new Timer(tryToConnect);
 
             // Setting the Timer
-            timer.Change(dueTime, -1);
+            timer.Change(dueTime, Timeout.Infinite);
         }
 
         /// <summary>
