@@ -4,7 +4,7 @@
 # CommonProgramFiles in run/setup/. Needs an X display (DISPLAY). usage: bash run.sh [setup switches]
 set -u
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
-OUT="$ROOT/005_Setup/src/bin/Debug/net48"
+OUT="$ROOT/Setup/src/bin/Debug/net48"
 R="${SETUP_RUN:-$ROOT/run/setup}"
 mkdir -p "$R/tmp" "$R/reg" "$R/common"
 bash "$ROOT/stubs/Installer/layout.sh" "$OUT"
