@@ -37,15 +37,15 @@ namespace ACTIVEXLib
       }
     }
 
-    private void Unadvise(Predicate<_DCamMonitorEvents_SinkHelper> holds)
+    private void Unadvise(Delegate handler, Func<_DCamMonitorEvents_SinkHelper, Delegate> held)
     {
       // Only a sink holding this very handler is unadvised. A null handler would match a sink
-      // without one, as an empty sink does: removing null changes nothing.
-      if (holds(new _DCamMonitorEvents_SinkHelper()))
+      // holding none: removing null changes nothing.
+      if (handler == null)
         return;
       lock (this)
       {
-        var sink = m_aEventSinkHelpers == null ? null : m_aEventSinkHelpers.Find(holds);
+        var sink = m_aEventSinkHelpers == null ? null : m_aEventSinkHelpers.Find(s => held(s) == handler);
         if (sink == null)
           return;
         m_ConnectionPoint.Unadvise(sink.m_dwCookie);
@@ -62,79 +62,79 @@ namespace ACTIVEXLib
     public event _DCamMonitorEvents_ReadyStateChangeEventHandler ReadyStateChange
     {
       add { Advise(s => s.m_ReadyStateChangeDelegate = value); }
-      remove { Unadvise(s => s.m_ReadyStateChangeDelegate == value); }
+      remove { Unadvise(value, s => s.m_ReadyStateChangeDelegate); }
     }
 
     public event _DCamMonitorEvents_OnMsgReceiveEventHandler OnMsgReceive
     {
       add { Advise(s => s.m_OnMsgReceiveDelegate = value); }
-      remove { Unadvise(s => s.m_OnMsgReceiveDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnMsgReceiveDelegate); }
     }
 
     public event _DCamMonitorEvents_OnCamListChangeEventHandler OnCamListChange
     {
       add { Advise(s => s.m_OnCamListChangeDelegate = value); }
-      remove { Unadvise(s => s.m_OnCamListChangeDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnCamListChangeDelegate); }
     }
 
     public event _DCamMonitorEvents_OnConnectStateChangedEventHandler OnConnectStateChanged
     {
       add { Advise(s => s.m_OnConnectStateChangedDelegate = value); }
-      remove { Unadvise(s => s.m_OnConnectStateChangedDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnConnectStateChangedDelegate); }
     }
 
     public event _DCamMonitorEvents_DblClickEventHandler DblClick
     {
       add { Advise(s => s.m_DblClickDelegate = value); }
-      remove { Unadvise(s => s.m_DblClickDelegate == value); }
+      remove { Unadvise(value, s => s.m_DblClickDelegate); }
     }
 
     public event _DCamMonitorEvents_MouseDownEventHandler MouseDown
     {
       add { Advise(s => s.m_MouseDownDelegate = value); }
-      remove { Unadvise(s => s.m_MouseDownDelegate == value); }
+      remove { Unadvise(value, s => s.m_MouseDownDelegate); }
     }
 
     public event _DCamMonitorEvents_OnVideoFrameEventHandler OnVideoFrame
     {
       add { Advise(s => s.m_OnVideoFrameDelegate = value); }
-      remove { Unadvise(s => s.m_OnVideoFrameDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnVideoFrameDelegate); }
     }
 
     public event _DCamMonitorEvents_MouseUpEventHandler MouseUp
     {
       add { Advise(s => s.m_MouseUpDelegate = value); }
-      remove { Unadvise(s => s.m_MouseUpDelegate == value); }
+      remove { Unadvise(value, s => s.m_MouseUpDelegate); }
     }
 
     public event _DCamMonitorEvents_MouseMoveEventHandler MouseMove
     {
       add { Advise(s => s.m_MouseMoveDelegate = value); }
-      remove { Unadvise(s => s.m_MouseMoveDelegate == value); }
+      remove { Unadvise(value, s => s.m_MouseMoveDelegate); }
     }
 
     public event _DCamMonitorEvents_OnMonitorEventEventHandler OnMonitorEvent
     {
       add { Advise(s => s.m_OnMonitorEventDelegate = value); }
-      remove { Unadvise(s => s.m_OnMonitorEventDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnMonitorEventDelegate); }
     }
 
     public event _DCamMonitorEvents_OnMsgReceiveExEventHandler OnMsgReceiveEx
     {
       add { Advise(s => s.m_OnMsgReceiveExDelegate = value); }
-      remove { Unadvise(s => s.m_OnMsgReceiveExDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnMsgReceiveExDelegate); }
     }
 
     public event _DCamMonitorEvents_OnVideoFrameExEventHandler OnVideoFrameEx
     {
       add { Advise(s => s.m_OnVideoFrameExDelegate = value); }
-      remove { Unadvise(s => s.m_OnVideoFrameExDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnVideoFrameExDelegate); }
     }
 
     public event _DCamMonitorEvents_OnUserTimeEnterEventHandler OnUserTimeEnter
     {
       add { Advise(s => s.m_OnUserTimeEnterDelegate = value); }
-      remove { Unadvise(s => s.m_OnUserTimeEnterDelegate == value); }
+      remove { Unadvise(value, s => s.m_OnUserTimeEnterDelegate); }
     }
   }
 }
